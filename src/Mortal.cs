@@ -58,8 +58,7 @@ public class Mortal : MonoBehaviour
 
         c.enabled = true;
         c.gameObject.transform.parent.position = spawn;
-        // An all-default Quaternion here is all zeros, not identity.
-        c.gameObject.transform.parent.rotation = new Quaternion();
+        c.gameObject.transform.parent.rotation = Quaternion.identity;
         c.GetComponent<Animator>().enabled = true;
         c.transform.parent.gameObject.GetComponent<Rigidbody>().freezeRotation = true;
 
