@@ -5,7 +5,6 @@ using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 
 string[] axes = { "HorizontalKeyboard", "VerticalKeyboard", "KeySelector", "MineJoy", "HorizontalLeftJoy",
     "VerticalLeftJoy", "HorizontalRightJoy", "VerticalRightJoy", "JoySelector" };
@@ -34,24 +33,5 @@ while (!quit && (line = Console.ReadLine()) != null)
         if (quit) return;
     }
     for (int f = 0; f < frames; f++) Engine.RunFrame(0.02f);
-    Console.WriteLine(screen());
-}
-
-static string screen()
-{
-    if (GameObject.Find("Menu") != null) return "menu: play or quit";
-    var shown = $"t={Time.time:F2} | ";
-    foreach (var player in new[] { "P1", "P2" })
-    {
-        shown += $"{player} {GameObject.Find(player).transform.position} aim {GameObject.Find(player + "Highlight").transform.position} ";
-        for (int f = 1; f <= 3; f++)
-        {
-            var image = GameObject.Find(player + "Item" + f).GetComponent<Image>().material.name;
-            var durability = GameObject.Find(player + "Item" + f + "Durability").GetComponent<Text>().text;
-            shown += image == "transparent" ? "[-] " : $"[{image} {durability}] ";
-        }
-        var selector = GameObject.Find(player + "Selection").GetComponent<Image>().rectTransform.anchoredPosition.x;
-        shown += $"slot {(selector - 50) / 100 + 1} | ";
-    }
-    return shown + GameObject.Find("WinText").GetComponent<Text>().text;
+    Console.WriteLine(Scenes.screen());
 }

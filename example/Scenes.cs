@@ -105,4 +105,26 @@ public static class Scenes
         new GameObject(name + "Selection").AddComponent<Image>();
     }
 
+    /// <summary>
+    /// What the screen shows: each player's position, highlight, hotbar slots and selected slot, then the win text.
+    /// </summary>
+    public static string screen()
+    {
+        if (GameObject.Find("Menu") != null) return "menu: play or quit";
+        var shown = $"t={Time.time:F2} | ";
+        foreach (var player in new[] { "P1", "P2" })
+        {
+            shown += $"{player} {GameObject.Find(player).transform.position} aim {GameObject.Find(player + "Highlight").transform.position} ";
+            for (int f = 1; f <= 3; f++)
+            {
+                var image = GameObject.Find(player + "Item" + f).GetComponent<Image>().material.name;
+                var durability = GameObject.Find(player + "Item" + f + "Durability").GetComponent<Text>().text;
+                shown += image == "transparent" ? "[-] " : $"[{image} {durability}] ";
+            }
+            var selector = GameObject.Find(player + "Selection").GetComponent<Image>().rectTransform.anchoredPosition.x;
+            shown += $"slot {(selector - 50) / 100 + 1} | ";
+        }
+        return shown + GameObject.Find("WinText").GetComponent<Text>().text;
+    }
+
 }
