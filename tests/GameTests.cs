@@ -33,6 +33,23 @@ public class GameTests
         for (int f = 0; f < frames; f++) Engine.RunFrame(0.02f);
     }
 
+    /// <summary>Holds an axis for some frames, then lets it go for one.</summary>
+    static void push(string axis, float value, int frames = 1)
+    {
+        Input.axes[axis] = value;
+        run(frames);
+        Input.axes[axis] = 0;
+        run(1);
+    }
+
+    /// <summary>P1 holds the mouse button over a ground point for some frames.</summary>
+    static void dig(float x, float z, int frames)
+    {
+        Input.mousePosition = new Vector3(x, z, 0);
+        Input.mouseButtons[0] = true;
+        run(frames);
+    }
+
     static GameObject find(string name) => GameObject.Find(name);
 
     static Vector3 at(string name) => find(name).transform.position;
@@ -110,9 +127,7 @@ public class GameTests
     public void p1DigsThePatchUnderTheMouseAfterTwoSeconds()
     {
         play();
-        Input.mousePosition = new Vector3(50, 14, 0);
-        Input.mouseButtons[0] = true;
-        run(99);
+        dig(50, 14, 99);
         Assert.Equal(0.29f, height(35, 128));
         Assert.StartsWith("[Pick 30]", hotbar("P1"));
 
@@ -146,29 +161,14 @@ public class GameTests
         run(1);
         var miner = find("P1Mesh").GetComponent<PCMiner>();
 
-        Input.axes["KeySelector"] = 1;
-        run(5);
+        push("KeySelector", 1, 5);
         Assert.EndsWith("slot 2", hotbar("P1"));
         Assert.Equal(0.8f, miner.getMineSpeed());
-
-        Input.axes["KeySelector"] = 0;
-        run(1);
-        Input.axes["KeySelector"] = 1;
-        run(1);
-        Input.axes["KeySelector"] = 0;
-        run(1);
-        Input.axes["KeySelector"] = 1;
-        run(1);
+        push("KeySelector", 1);
+        push("KeySelector", 1);
         Assert.EndsWith("slot 3", hotbar("P1"));
-
-        Input.axes["KeySelector"] = 0;
-        run(1);
-        Input.axes["KeySelector"] = -1;
-        run(1);
-        Input.axes["KeySelector"] = 0;
-        run(1);
-        Input.axes["KeySelector"] = -1;
-        run(1);
+        push("KeySelector", -1);
+        push("KeySelector", -1);
         Assert.EndsWith("slot 1", hotbar("P1"));
         Assert.Equal(2f, miner.getMineSpeed());
     }
@@ -179,9 +179,7 @@ public class GameTests
         play();
         var inventory = find("P1").GetComponent<Inventory>();
         ((Tool)inventory.getSelected()).setDurability(1);
-        Input.mousePosition = new Vector3(50, 14, 0);
-        Input.mouseButtons[0] = true;
-        run(102);
+        dig(50, 14, 102);
         Assert.Equal(0.26f, height(35, 128));
         Assert.Null(inventory.getSelected());
         Assert.Equal("transparent", find("P1Item1").GetComponent<Image>().material.name);
@@ -292,9 +290,7 @@ public class GameTests
     public void miningAtTheLowEdgeClampsThePatchToTheTerrain()
     {
         play();
-        Input.mousePosition = new Vector3(1, 100, 0);
-        Input.mouseButtons[0] = true;
-        run(102);
+        dig(1, 100, 102);
         Assert.Equal(0.26f, height(256, 0));
         Assert.Equal(0.26f, height(260, 9));
         Assert.Equal(0.29f, height(256, 10));
