@@ -1,5 +1,4 @@
 // A plain stand-in for the Unity engine: the scene and the frame loop that runs it.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
