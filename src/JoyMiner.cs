@@ -71,18 +71,26 @@ public class JoyMiner : MonoBehaviour, Miner
             int xPos = (int)(512 * (lastPoint.x / 200));
             int yPos = (int)(512 * (lastPoint.z / 200));
 
-            // Starts the 10 by 10 patch 5 samples before the target and clamps at 0 so the read
-            // never begins off the low edge.
+            // Starts the 10 by 10 patch 5 samples before the target and clamps it at both edges so
+            // the read stays inside the heightmap.
             int x = xPos - 5;
             if (x < 0)
             {
                 x = 0;
+            }
+            else if (x > terrain.terrainData.heightmapResolution - 10)
+            {
+                x = terrain.terrainData.heightmapResolution - 10;
             }
 
             int y = yPos - 5;
             if (y < 0)
             {
                 y = 0;
+            }
+            else if (y > terrain.terrainData.heightmapResolution - 10)
+            {
+                y = terrain.terrainData.heightmapResolution - 10;
             }
 
             float[,] heights = terrain.terrainData.GetHeights(x, y, 10, 10);

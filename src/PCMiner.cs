@@ -47,17 +47,25 @@ public class PCMiner : MonoBehaviour, Miner
             int xPos = (int)(512 * (lastPoint.x / 200));
             int yPos = (int)(512 * (lastPoint.z / 200));
 
-            // Clamped at 0 so the 10 by 10 patch starts inside the heightmap at the low edge.
+            // Clamped at both edges so the 10 by 10 patch stays inside the heightmap.
             int x = xPos - 5;
             if (x < 0)
             {
                 x = 0;
+            }
+            else if (x > terrain.terrainData.heightmapResolution - 10)
+            {
+                x = terrain.terrainData.heightmapResolution - 10;
             }
 
             int y = yPos - 5;
             if (y < 0)
             {
                 y = 0;
+            }
+            else if (y > terrain.terrainData.heightmapResolution - 10)
+            {
+                y = terrain.terrainData.heightmapResolution - 10;
             }
 
             float[,] heights = terrain.terrainData.GetHeights(x, y, 10, 10);

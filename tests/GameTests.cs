@@ -287,13 +287,28 @@ public class GameTests
     }
 
     [Fact]
-    public void miningAtTheLowEdgeClampsThePatchToTheTerrain()
+    public void miningAtEitherEdgeClampsThePatchToTheTerrain()
     {
         play();
         dig(1, 100, 102);
         Assert.Equal(0.26f, height(256, 0));
         Assert.Equal(0.26f, height(260, 9));
         Assert.Equal(0.29f, height(256, 10));
+
+        dig(199, 199, 101);
+        Assert.Equal(0.26f, height(512, 512));
+        Assert.Equal(0.26f, height(503, 503));
+        Assert.Equal(0.29f, height(502, 503));
+        Assert.StartsWith("[Pick 28]", hotbar("P1"));
+
+        // P2 walks to the far x edge of the start strip and digs beyond it.
+        Input.axes["HorizontalLeftJoy"] = 1;
+        run(160);
+        Input.axes["HorizontalLeftJoy"] = 0;
+        Input.axes["HorizontalRightJoy"] = 1;
+        Input.axes["MineJoy"] = -1;
+        run(102);
+        Assert.StartsWith("[Pick 29]", hotbar("P2"));
     }
 
 }
