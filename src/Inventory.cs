@@ -28,7 +28,7 @@ public class Inventory : MonoBehaviour {
         miner = GameObject.Find(gameObject.name+"Mesh").GetComponent<PCMiner>();
         axisName = "KeySelector";
 
-        if (miner == null)
+        if ((miner as MonoBehaviour) == null)
         {
             miner = GameObject.Find(gameObject.name + "Mesh").GetComponent<JoyMiner>();
             axisName = "JoySelector";
