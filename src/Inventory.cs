@@ -184,12 +184,16 @@ public class Inventory : MonoBehaviour {
 
     public void addItem(InventoryItem item) {
 
-        // Fills the first empty slot.
+        // Fills the first empty slot and equips the item if that slot is selected.
         for (int f = 0; f < items.Length; f++) {
 
             if (items[f] == null) {
 
                 items[f] = item;
+                if (f == selected)
+                {
+                    item.onEquip();
+                }
                 updateDisplay();
                 break;
             }
