@@ -19,8 +19,8 @@ public class WinCheck : MonoBehaviour
         GameObject.Find("P1Mesh").GetComponent<PCMiner>().enabled = false;
         GameObject.Find("P2Mesh").GetComponent<JoyMiner>().enabled = false;
 
-        GameObject.Find("P1Mesh").GetComponent<Animator>().SetFloat("Forward", 0, 0.1f, Time.deltaTime);
-        GameObject.Find("P2Mesh").GetComponent<Animator>().SetFloat("Forward", 0, 0.1f, Time.deltaTime);
+        GameObject.Find("P1Mesh").GetComponent<Animator>().SetFloat("Forward", 0);
+        GameObject.Find("P2Mesh").GetComponent<Animator>().SetFloat("Forward", 0);
     }
 
 }

@@ -52,6 +52,8 @@ namespace UnityEngine
 
         public float GetFloat(string name) => parameters.GetValueOrDefault(name);
 
+        public void SetFloat(string name, float value) => parameters[name] = value;
+
         /// <summary>Moves the parameter toward value by deltaTime / dampTime of the gap.</summary>
         public void SetFloat(string name, float value, float dampTime, float deltaTime) =>
             parameters[name] = GetFloat(name) + (value - GetFloat(name)) * (dampTime <= deltaTime ? 1 : deltaTime / dampTime);
