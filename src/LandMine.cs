@@ -12,7 +12,7 @@ public class LandMine : MonoBehaviour
     private void OnTriggerEnter(Collider other)
     {
 
-        var explosion  = (GameObject)Instantiate(explosionPrefab, transform.position, Quaternion.identity);
+        var explosion  = Instantiate(explosionPrefab, transform.position, Quaternion.identity);
         if (other.gameObject.name.Equals("P1") || other.gameObject.name.Equals("P2")) {
 
             other.gameObject.GetComponent<Mortal>().Die();
