@@ -15,7 +15,7 @@ public class PickSpawner : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        var pick = (GameObject)Instantiate(pickPrefab, transform);
+        var pick = Instantiate(pickPrefab, transform);
         pick.transform.localPosition= new Vector3(0, 0.7f, 0);
     }
 
@@ -35,7 +35,7 @@ public class PickSpawner : MonoBehaviour
     {
         yield return new WaitForSeconds(time);
 
-        var pick = (GameObject)Instantiate(pickPrefab, transform);
+        var pick = Instantiate(pickPrefab, transform);
         pick.transform.localPosition = new Vector3(0, 0.7f, 0);
         spawning = false;
     }

@@ -9,15 +9,17 @@ namespace UnityEngine
     {
         public string name;
 
-        public static Object Instantiate(Object original, Transform parent) => Engine.Copy((GameObject)original, parent, original.name + "(Clone)");
+        public static T Instantiate<T>(T original, Transform parent) where T : Object =>
+            (T)(Object)Engine.Copy(original as GameObject, parent, original.name + "(Clone)");
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Instantiate(original, position, rotation, null);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
+            Instantiate(original, position, rotation, null);
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
         {
-            var copy = (GameObject)Instantiate(original, parent);
-            copy.transform.position = position;
-            copy.transform.rotation = rotation;
+            var copy = Instantiate(original, parent);
+            (copy as GameObject).transform.position = position;
+            (copy as GameObject).transform.rotation = rotation;
             return copy;
         }
 
