@@ -19,8 +19,6 @@ public class JoyMiner : MonoBehaviour, Miner
         var right_x = Input.GetAxis("HorizontalRightJoy");
         var right_y = Input.GetAxis("VerticalRightJoy");
 
-        Vector3 point = Vector3.zero;
-
         if (!(right_x < Deadzone && right_x > -Deadzone && right_y < Deadzone && right_y > -Deadzone))
         {
 
@@ -43,9 +41,7 @@ public class JoyMiner : MonoBehaviour, Miner
                 pos.y = hit.point.y + 1.5f * transform.parent.localScale.y;
                 highlight.transform.position=(pos);
 
-                point = pos;
-
-                lastPoint = point;
+                lastPoint = pos;
             }
             else
             {
