@@ -16,10 +16,9 @@ public class Mortal : MonoBehaviour
         GetComponent<Inventory>().clearInventory();
 
         // The mesh is found by name, so the player object X needs a child named XMesh.
-        PCControl pc = GameObject.Find(gameObject.name + "Mesh").GetComponent<PCControl>();
-        MonoBehaviour mono = pc;
+        MonoBehaviour mono = GameObject.Find(gameObject.name + "Mesh").GetComponent<PCControl>();
 
-        if (pc != null)
+        if (mono != null)
         {
             
             mono.enabled = false;
@@ -33,8 +32,7 @@ public class Mortal : MonoBehaviour
         else
         {
 
-            JoyControl joy = GameObject.Find(gameObject.name + "Mesh").GetComponent<JoyControl>();
-            mono = joy;
+            mono = GameObject.Find(gameObject.name + "Mesh").GetComponent<JoyControl>();
 
             if (mono != null)
             {
