@@ -50,6 +50,17 @@ public class GameTests
         run(frames);
     }
 
+    /// <summary>P2 walks with a left-stick axis for some frames, then aims with a right-stick axis and mines for 102.</summary>
+    static void joyDig(string walk, int frames, string aim)
+    {
+        Input.axes[walk] = 1;
+        run(frames);
+        Input.axes[walk] = 0;
+        Input.axes[aim] = 1;
+        Input.axes["MineJoy"] = -1;
+        run(102);
+    }
+
     static GameObject find(string name) => GameObject.Find(name);
 
     static Vector3 at(string name) => find(name).transform.position;
@@ -143,12 +154,7 @@ public class GameTests
     public void p2DigsWhereTheRightStickAims()
     {
         play();
-        Input.axes["VerticalLeftJoy"] = 1;
-        run(18);
-        Input.axes["VerticalLeftJoy"] = 0;
-        Input.axes["VerticalRightJoy"] = 1;
-        Input.axes["MineJoy"] = -1;
-        run(102);
+        joyDig("VerticalLeftJoy", 18, "VerticalRightJoy");
         Assert.Equal(0.26f, height(34, 384));
         Assert.StartsWith("[Pick 29]", hotbar("P2"));
     }
@@ -302,12 +308,7 @@ public class GameTests
         Assert.StartsWith("[Pick 28]", hotbar("P1"));
 
         // P2 walks to the far x edge of the start strip and digs beyond it.
-        Input.axes["HorizontalLeftJoy"] = 1;
-        run(160);
-        Input.axes["HorizontalLeftJoy"] = 0;
-        Input.axes["HorizontalRightJoy"] = 1;
-        Input.axes["MineJoy"] = -1;
-        run(102);
+        joyDig("HorizontalLeftJoy", 160, "HorizontalRightJoy");
         Assert.StartsWith("[Pick 29]", hotbar("P2"));
     }
 
